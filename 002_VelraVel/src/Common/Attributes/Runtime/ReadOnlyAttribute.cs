@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace VelraVel.Common.Attributes.Runtime
+{
+    public class ReadOnlyAttribute : PropertyAttribute
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
+{
+    /// <summary>
+    /// Scrolling menu that works along the x axis (index 0).
+    /// </summary>
+    public class ScrollingMenuLayoutHorizontal : ScrollingMenuLayout
+    {
+        /// <summary>
+        /// Returns the axys that is affected by this layout, this is a read-only property.
+        /// </summary>
+        public override int LayoutAxis => 0;
+
+        /// <summary>
+        /// Layout is done in Start, not by the layout system.
+        /// </summary>
+        public override void SetLayoutHorizontal()
+        {
+            SetEditorLayout();
+        }
+    }
+}

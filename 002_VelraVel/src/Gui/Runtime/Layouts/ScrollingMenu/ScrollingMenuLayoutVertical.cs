@@ -1,0 +1,17 @@
+using UnityEngine;
+
+namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
+{
+    /// <summary>
+    /// Scrolling menu along the y axis (index 1).
+    /// </summary>
+    public class ScrollingMenuLayoutVertical : ScrollingMenuLayout
+    {
+        public override int LayoutAxis => 1;
+
+        public override void SetLayoutVertical()
+        {
+            SetEditorLayout();
+        }
+    }
+}
