@@ -1,0 +1,217 @@
+// Stand-in for the Unity engine: Object, the base of everything the engine holds, and the deep copy of Instantiate.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Base of the engine's objects; a destroyed object equals null.
+    /// </summary>
+    public class Object
+    {
+        private static readonly Dictionary<Type, FieldInfo[]> _fields = new Dictionary<Type, FieldInfo[]>();
+
+        private string _name;
+
+        internal bool _destroyed;
+
+        internal bool _dying;
+
+        /// <summary>
+        /// The object's name.
+        /// </summary>
+        public virtual string name
+        {
+            get => _name;
+            set => _name = value;
+        }
+
+        /// <summary>
+        /// Whether the object is hidden or saved.
+        /// </summary>
+        public HideFlags hideFlags { get; set; }
+
+        /// <summary>
+        /// True while the object exists.
+        /// </summary>
+        public static implicit operator bool(Object o) => !IsNull(o);
+
+        /// <summary>
+        /// Same object, or both null or destroyed.
+        /// </summary>
+        public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
+
+        /// <summary>
+        /// Not the same object.
+        /// </summary>
+        public static bool operator !=(Object a, Object b) => !(a == b);
+
+        /// <inheritdoc />
+        public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
+
+        /// <inheritdoc />
+        public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
+
+        private static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
+
+        /// <summary>
+        /// Destroys <paramref name="obj"/> at the end of the frame.
+        /// </summary>
+        public static void Destroy(Object obj) => Engine._doomed.Add(obj);
+
+        /// <summary>
+        /// Keeps the root of <paramref name="target"/> when a scene loads.
+        /// </summary>
+        public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).transform.root.gameObject._kept = true;
+
+        /// <summary>
+        /// The first component of type T on an active scene object, or null.
+        /// </summary>
+        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
+
+        /// <summary>
+        /// The components of type T on active scene objects, those kept across loads included.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Object => FindLive<T>(false).ToArray();
+
+        /// <summary>
+        /// Components of type T on active scene objects in hierarchy order; with <paramref name="enabledOnly"/>, disabled Behaviours are left out.
+        /// </summary>
+        internal static List<T> FindLive<T>(bool enabledOnly = true)
+        {
+            var list = new List<T>();
+            foreach (GameObject go in Engine._objects.Where(g => g._transform._parent == null).ToList())
+            {
+                go.Collect(list, enabledOnly);
+            }
+
+            return list;
+        }
+
+        /// <summary>
+        /// Copies <paramref name="original"/>'s whole GameObject hierarchy and returns the copy of <paramref name="original"/>.
+        /// </summary>
+        public static T Instantiate<T>(T original, Transform parent = null) where T : Object
+        {
+            var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
+            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject copy = Clone(source, map);
+            copy.name = source.name + "(Clone)";
+            foreach (KeyValuePair<Object, Object> pair in map)
+            {
+                if (pair.Key is Component)
+                {
+                    CopyFields(pair.Key, pair.Value, map);
+                }
+            }
+
+            if (parent != null)
+            {
+                copy._transform.Attach(parent);
+            }
+
+            Engine.Refresh(copy);
+            return (T)map[original];
+        }
+
+        private static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
+        {
+            var go = new GameObject(source.name, (Transform)Activator.CreateInstance(source._transform.GetType(), true)) { hideFlags = source.hideFlags };
+            go._activeSelf = source._activeSelf;
+            map[source] = go;
+            map[source._transform] = go._transform;
+            foreach (Component c in source._components.Where(c => c != source._transform))
+            {
+                map[c] = go.Attach((Component)Activator.CreateInstance(c.GetType(), true));
+            }
+
+            foreach (Transform child in source._transform._children)
+            {
+                Clone(child.gameObject, map)._transform.Attach(go._transform);
+            }
+
+            return go;
+        }
+
+        internal static FieldInfo[] Fields(Type type)
+        {
+            if (!_fields.TryGetValue(type, out FieldInfo[] fields))
+            {
+                var list = new List<FieldInfo>();
+                for (Type t = type; t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                {
+                    list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .Where(f => !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField)))));
+                }
+
+                _fields[type] = fields = list.ToArray();
+            }
+
+            return fields;
+        }
+
+        private static void CopyFields(object source, object target, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo f in Fields(source.GetType()))
+            {
+                object value = Copy(f.GetValue(source), map);
+                if (value != map)
+                {
+                    f.SetValue(target, value);
+                }
+            }
+        }
+
+        private static object Copy(object value, Dictionary<Object, Object> map)
+        {
+            switch (value)
+            {
+                case null:
+                case string:
+                case ValueType:
+                    return value;
+                case Object o:
+                    return map.TryGetValue(o, out Object copy) ? copy : o;
+                case Array a:
+                    Array array = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+                    for (int i = 0; i < a.Length; i++)
+                    {
+                        object item = Copy(a.GetValue(i), map);
+                        array.SetValue(item == map ? null : item, i);
+                    }
+
+                    return array;
+            }
+
+            Type type = value.GetType();
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var list = (IList)Activator.CreateInstance(type);
+                foreach (object item in (IList)value)
+                {
+                    object x = Copy(item, map);
+                    list.Add(x == map ? null : x);
+                }
+
+                return list;
+            }
+
+            if ((type.Attributes & TypeAttributes.Serializable) == 0 || value is Delegate || type.Assembly == typeof(object).Assembly)
+            {
+                return map;
+            }
+
+            object result = New(type);
+            CopyFields(value, result, map);
+            return result;
+        }
+
+        internal static object New(Type type) => type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            ? Activator.CreateInstance(type, true)
+            : RuntimeHelpers.GetUninitializedObject(type);
+    }
+}

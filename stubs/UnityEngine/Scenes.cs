@@ -1,0 +1,48 @@
+// Stand-in for the Unity engine: SceneManager of UnityEngine.SceneManagement, over the build scenes that the host registers.
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    /// <summary>
+    /// How a scene is loaded.
+    /// </summary>
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+
+    /// <summary>
+    /// A loaded scene.
+    /// </summary>
+    public struct Scene
+    {
+        /// <summary>
+        /// The scene's index in the build scenes.
+        /// </summary>
+        public int buildIndex { get; internal set; }
+    }
+
+    /// <summary>
+    /// Loads the build scenes.
+    /// </summary>
+    public static class SceneManager
+    {
+        /// <summary>
+        /// Raised after a scene is loaded and its objects are awake.
+        /// </summary>
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        /// <summary>
+        /// Number of build scenes.
+        /// </summary>
+        public static int sceneCountInBuildSettings => Engine._scenes.Count;
+
+        /// <summary>
+        /// Loads build scene <paramref name="sceneBuildIndex"/> at the end of the frame.
+        /// </summary>
+        public static void LoadScene(int sceneBuildIndex) => Engine._sceneToLoad = sceneBuildIndex;
+
+        internal static void Loaded(int index) => sceneLoaded?.Invoke(new Scene { buildIndex = index }, LoadSceneMode.Single);
+    }
+}
