@@ -140,7 +140,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// For tests: destroys every object at once, clears build scenes, resources, PlayerPrefs and keys, and sets timeScale to 1; time goes on.
+        /// For tests: destroys every object at once, clears build scenes, resources, PlayerPrefs and keys, and sets timeScale to 1; time goes on, with the fixed steps counted afresh.
         /// </summary>
         public static void Reset()
         {
@@ -160,6 +160,7 @@ namespace UnityEngine
             PlayerPrefs._ints.Clear();
             Input._down.Clear();
             Time.timeScale = 1;
+            Time._fixedTime = Time._time;
         }
 
         private static void Load(int index)
