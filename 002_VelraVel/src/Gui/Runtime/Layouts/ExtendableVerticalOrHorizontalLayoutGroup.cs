@@ -41,7 +41,7 @@ namespace VelraVel.Gui.Runtime.Layouts
             if (rectChildren.Count == 0)
                 return;
 
-            float position = axis == LayoutAxis.Vertical ? padding.top : padding.left;
+            float position = (axis == LayoutAxis.Vertical ? padding.top : padding.left) * (int)_layoutDirection;
             DrivenTransformProperties drivenProperties = axis == LayoutAxis.Vertical ? DrivenTransformProperties.AnchoredPositionY : DrivenTransformProperties.AnchoredPositionX;
 
             foreach (var child in rectChildren)

@@ -365,9 +365,9 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
             for (int i = 0; i < _items.Length; i++)
             {
                 var item = _items[i];
-                // Pins each item by its left edge with the recorded inset and size; the content
+                // Pins each item by its left (or bottom) edge with the recorded inset and size; the content
                 // was resized above, so positions are applied again.
-                item.RectTransform.SetInsetAndSizeFromParentEdge(RectTransform.Edge.Left, insets[i], sizes[i]);
+                item.RectTransform.SetInsetAndSizeFromParentEdge(LayoutAxis == 0 ? RectTransform.Edge.Left : RectTransform.Edge.Bottom, insets[i], sizes[i]);
             }
         }
 
