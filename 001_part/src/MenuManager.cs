@@ -55,6 +55,7 @@ public class MenuManager : MonoBehaviour
             // An existing "Song(Clone)" is reused, so returning to the menu does not create a
             // second copy.
             _songInstance = GameObject.Find("Song(Clone)") ?? Instantiate(_songPrefab);
+            DontDestroyOnLoad(_songInstance);
         }
     }
 

@@ -1,0 +1,6 @@
+/// <summary>
+/// The race's screen before StartRace.
+/// </summary>
+public class ReadyScreen : BaseScreen
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// The menu's first screen.
+/// </summary>
+public class StartScreen : BaseScreen
+{
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Covers the view while screens are swapped.
+/// </summary>
+public class TransitionScreen : BaseScreen
+{
+}
