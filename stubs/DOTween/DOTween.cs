@@ -19,9 +19,7 @@ namespace DG.Tweening
     public enum Ease
     {
         Linear,
-        InQuad,
-        OutQuad,
-        InOutQuad
+        InQuad
     }
 
     /// <summary>
@@ -136,18 +134,12 @@ namespace DG.Tweening
         /// <summary>
         /// Plays towards the end from where the tween is.
         /// </summary>
-        public void PlayForward()
-        {
-            Play(false);
-        }
+        public void PlayForward() => Play(false);
 
         /// <summary>
         /// Plays towards the start from where the tween is.
         /// </summary>
-        public void PlayBackwards()
-        {
-            Play(true);
-        }
+        public void PlayBackwards() => Play(true);
 
         /// <summary>
         /// Rewinds to the start and plays forward.
@@ -165,18 +157,12 @@ namespace DG.Tweening
         /// <summary>
         /// Whether every loop has played forward to its end.
         /// </summary>
-        public bool IsComplete()
-        {
-            return _params.Loops > 0 && _elapsed >= _duration * _params.Loops;
-        }
+        public bool IsComplete() => _params.Loops > 0 && _elapsed >= _duration * _params.Loops;
 
         /// <summary>
         /// Whether the tween is running.
         /// </summary>
-        public bool IsPlaying()
-        {
-            return _playing;
-        }
+        public bool IsPlaying() => _playing;
 
         /// <summary>
         /// Advances by this frame's time; false once the tween has stopped.
@@ -232,13 +218,7 @@ namespace DG.Tweening
                 t = 1 - t;
             }
 
-            double eased = _params.Ease switch
-            {
-                Ease.InQuad => t * t,
-                Ease.OutQuad => t * (2 - t),
-                Ease.InOutQuad => t < 0.5 ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t),
-                _ => t
-            };
+            double eased = _params.Ease == Ease.InQuad ? t * t : t;
             Vector2 end = _params.Relative ? _start + _endValue : _endValue;
             _setter(_start + (end - _start) * (float)eased);
         }

@@ -16,18 +16,12 @@ namespace GoogleMobileAds.Api
             /// <summary>
             /// Marks a device as a test device.
             /// </summary>
-            public Builder AddTestDevice(string deviceId)
-            {
-                return this;
-            }
+            public Builder AddTestDevice(string deviceId) => this;
 
             /// <summary>
             /// Makes the request.
             /// </summary>
-            public AdRequest Build()
-            {
-                return new AdRequest();
-            }
+            public AdRequest Build() => new AdRequest();
         }
     }
 
@@ -63,9 +57,7 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public enum AdPosition
     {
-        Top,
-        Bottom,
-        Center
+        Top
     }
 
     /// <summary>
@@ -73,15 +65,6 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class Reward : EventArgs
     {
-        /// <summary>
-        /// The kind of reward.
-        /// </summary>
-        public string Type { get; set; }
-
-        /// <summary>
-        /// The amount.
-        /// </summary>
-        public double Amount { get; set; }
     }
 
     /// <summary>
@@ -89,9 +72,5 @@ namespace GoogleMobileAds.Api
     /// </summary>
     public class AdFailedToLoadEventArgs : EventArgs
     {
-        /// <summary>
-        /// The reason.
-        /// </summary>
-        public string Message { get; set; }
     }
 }

@@ -73,7 +73,7 @@ namespace GoogleMobileAds.Api
     }
 
     /// <summary>
-    /// A banner; it keeps its size and place and shows or hides.
+    /// A banner; it keeps its position and shows or hides.
     /// </summary>
     public class BannerView : Ad
     {
@@ -82,9 +82,6 @@ namespace GoogleMobileAds.Api
         /// </summary>
         public BannerView(string adUnitId, AdSize adSize, int x, int y)
         {
-            Size = adSize;
-            X = x;
-            Y = y;
         }
 
         /// <summary>
@@ -92,24 +89,8 @@ namespace GoogleMobileAds.Api
         /// </summary>
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
-            Size = adSize;
             Position = position;
         }
-
-        /// <summary>
-        /// The banner's size.
-        /// </summary>
-        public AdSize Size { get; }
-
-        /// <summary>
-        /// The left edge in dp, for a banner made with a place.
-        /// </summary>
-        public int X { get; }
-
-        /// <summary>
-        /// The top edge in dp, for a banner made with a place.
-        /// </summary>
-        public int Y { get; }
 
         /// <summary>
         /// The position, for a banner made with one.
@@ -124,26 +105,17 @@ namespace GoogleMobileAds.Api
         /// <summary>
         /// Loads a banner ad.
         /// </summary>
-        public void LoadAd(AdRequest request)
-        {
-            Load();
-        }
+        public void LoadAd(AdRequest request) => Load();
 
         /// <summary>
         /// Shows the banner.
         /// </summary>
-        public override void Show()
-        {
-            IsVisible = true;
-        }
+        public override void Show() => IsVisible = true;
 
         /// <summary>
         /// Hides the banner.
         /// </summary>
-        public void Hide()
-        {
-            IsVisible = false;
-        }
+        public void Hide() => IsVisible = false;
     }
 
     /// <summary>
@@ -161,10 +133,7 @@ namespace GoogleMobileAds.Api
         /// <summary>
         /// Loads an ad.
         /// </summary>
-        public void LoadAd(AdRequest request)
-        {
-            Load();
-        }
+        public void LoadAd(AdRequest request) => Load();
     }
 
     /// <summary>
@@ -194,17 +163,14 @@ namespace GoogleMobileAds.Api
         /// <summary>
         /// Loads an ad of the ad unit.
         /// </summary>
-        public void LoadAd(AdRequest request, string adUnitId)
-        {
-            Load();
-        }
+        public void LoadAd(AdRequest request, string adUnitId) => Load();
 
         /// <inheritdoc/>
         protected override void Watched()
         {
             if (WatchToEnd)
             {
-                OnAdRewarded?.Invoke(this, new Reward { Type = "Reward", Amount = 1 });
+                OnAdRewarded?.Invoke(this, new Reward());
             }
         }
     }

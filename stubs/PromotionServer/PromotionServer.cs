@@ -19,14 +19,13 @@ public sealed class PromotionServer : IDisposable
     private readonly byte[] _image;
 
     /// <summary>
-    /// A server for <paramref name="port"/> (0: any free port) with the data file (default: promotions.json beside the program) and placeholder.png beside it.
+    /// A server for <paramref name="port"/> (0: any free port) with the data file promotions.json and placeholder.png beside the program.
     /// </summary>
-    public PromotionServer(int port, string dataFile = null)
+    public PromotionServer(int port)
     {
-        dataFile ??= Path.Combine(AppContext.BaseDirectory, "promotions.json");
         _listener = new TcpListener(IPAddress.Loopback, port);
-        _promotions = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(dataFile));
-        _image = File.ReadAllBytes(Path.Combine(Path.GetDirectoryName(Path.GetFullPath(dataFile)), "placeholder.png"));
+        _promotions = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "promotions.json")));
+        _image = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "placeholder.png"));
     }
 
     /// <summary>
@@ -57,16 +56,7 @@ public sealed class PromotionServer : IDisposable
     /// <summary>
     /// Stops listening.
     /// </summary>
-    public void Stop()
-    {
-        _listener.Stop();
-    }
-
-    /// <inheritdoc/>
-    public void Dispose()
-    {
-        Stop();
-    }
+    public void Dispose() => _listener.Stop();
 
     private void Serve()
     {
@@ -80,7 +70,7 @@ public sealed class PromotionServer : IDisposable
         }
         catch (Exception e) when (e is SocketException or InvalidOperationException)
         {
-            // Stop ends the wait.
+            // Dispose ends the wait.
         }
     }
 

@@ -44,41 +44,49 @@ namespace UnityEngine
         /// <summary>
         /// The first component of type T on the object or its active children, or null.
         /// </summary>
-        public T GetComponentInChildren<T>() => _gameObject.GetComponentsInChildren<T>().FirstOrDefault();
+        public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
         /// <summary>
         /// The components of type T on the object and its active children, depth first.
         /// </summary>
-        public T[] GetComponentsInChildren<T>() => _gameObject.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>()
+        {
+            var list = new List<T>();
+            if (_gameObject.activeInHierarchy)
+            {
+                _gameObject.Collect(list);
+            }
+
+            return list.ToArray();
+        }
 
         /// <summary>
         /// The components of type T on the object and its active parents, nearest first.
         /// </summary>
-        public T[] GetComponentsInParent<T>() => _gameObject.GetComponentsInParent<T>();
+        public T[] GetComponentsInParent<T>()
+        {
+            var list = new List<T>();
+            for (Transform t = transform; t != null; t = t._parent)
+            {
+                if (t._gameObject.activeInHierarchy)
+                {
+                    list.AddRange(t._gameObject._components.OfType<T>());
+                }
+            }
+
+            return list.ToArray();
+        }
     }
 
     /// <summary>
-    /// A component that can be enabled and disabled.
+    /// A component that can be enabled; here every one is.
     /// </summary>
     public class Behaviour : Component
     {
-        private bool _enabled = true;
-
         /// <summary>
-        /// Whether the component is enabled.
+        /// Whether the component is enabled: always true here.
         /// </summary>
-        public bool enabled
-        {
-            get => _enabled;
-            set
-            {
-                _enabled = value;
-                if (this is MonoBehaviour behaviour)
-                {
-                    Engine.Refresh(behaviour);
-                }
-            }
-        }
+        public bool enabled => true;
     }
 
     /// <summary>
@@ -104,10 +112,5 @@ namespace UnityEngine
         /// Sets the bool parameter <paramref name="name"/>.
         /// </summary>
         public void SetBool(string name, bool value) => _bools[name] = value;
-
-        /// <summary>
-        /// The bool parameter <paramref name="name"/>, false if never set.
-        /// </summary>
-        public bool GetBool(string name) => _bools.TryGetValue(name, out bool value) && value;
     }
 }

@@ -182,7 +182,7 @@ namespace UnityEngine
                 Refresh(go);
             }
 
-            SceneManager.Loaded(index);
+            SceneManager.Loaded();
         }
 
         private static void Each(string method)
@@ -220,7 +220,7 @@ namespace UnityEngine
                 Call(behaviour, "Awake");
             }
 
-            bool active = behaviour._awoken && behaviour.enabled && go.activeInHierarchy;
+            bool active = behaviour._awoken && go.activeInHierarchy;
             if (active != behaviour._onEnabled)
             {
                 behaviour._onEnabled = active;

@@ -132,48 +132,17 @@ namespace UnityEngine
         /// </summary>
         public T[] GetComponents<T>() => _components.OfType<T>().ToArray();
 
-        /// <summary>
-        /// The components of type T on this object and its active children, depth first.
-        /// </summary>
-        public T[] GetComponentsInChildren<T>()
-        {
-            var list = new List<T>();
-            if (activeInHierarchy)
-            {
-                Collect(list, false);
-            }
-
-            return list.ToArray();
-        }
-
-        /// <summary>
-        /// The components of type T on this object and its parents, nearest first.
-        /// </summary>
-        public T[] GetComponentsInParent<T>()
-        {
-            var list = new List<T>();
-            for (Transform t = _transform; t != null; t = t._parent)
-            {
-                if (t._gameObject.activeInHierarchy)
-                {
-                    list.AddRange(t._gameObject._components.OfType<T>());
-                }
-            }
-
-            return list.ToArray();
-        }
-
-        internal void Collect<T>(List<T> list, bool enabledOnly)
+        internal void Collect<T>(List<T> list)
         {
             if (!_activeSelf)
             {
                 return;
             }
 
-            list.AddRange(_components.OfType<T>().Where(c => !enabledOnly || !(c is Behaviour b) || b.enabled));
+            list.AddRange(_components.OfType<T>());
             foreach (Transform child in _transform._children)
             {
-                child._gameObject.Collect(list, enabledOnly);
+                child._gameObject.Collect(list);
             }
         }
 

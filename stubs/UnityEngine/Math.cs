@@ -175,16 +175,6 @@ namespace UnityEngine
         /// </summary>
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 
-        /// <summary>
-        /// Approximately equal, as Unity compares vectors.
-        /// </summary>
-        public static bool operator ==(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 1E-05f;
-
-        /// <summary>
-        /// Not approximately equal.
-        /// </summary>
-        public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
-
         /// <inheritdoc />
         public override bool Equals(object other) => other is Vector3 v && x == v.x && y == v.y && z == v.z;
 
@@ -213,11 +203,7 @@ namespace UnityEngine
         /// <summary>
         /// The rotation as Euler angles in degrees, each from 0 to 360.
         /// </summary>
-        public Vector3 eulerAngles
-        {
-            get => new Vector3(Angle(_euler.x), Angle(_euler.y), Angle(_euler.z));
-            set => _euler = value;
-        }
+        public Vector3 eulerAngles => new Vector3(Angle(_euler.x), Angle(_euler.y), Angle(_euler.z));
 
         private static float Angle(float degrees) => (degrees % 360 + 360) % 360;
     }
@@ -249,35 +235,11 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// An RGBA colour.
+    /// An RGBA colour; the stand-in keeps no channels, as nothing reads them.
     /// </summary>
     [Serializable]
     public struct Color
     {
-        /// <summary>
-        /// Red.
-        /// </summary>
-        public float r;
-
-        /// <summary>
-        /// Green.
-        /// </summary>
-        public float g;
-
-        /// <summary>
-        /// Blue.
-        /// </summary>
-        public float b;
-
-        /// <summary>
-        /// Alpha.
-        /// </summary>
-        public float a;
-
-        /// <summary>
-        /// Opaque white.
-        /// </summary>
-        public static Color white => new Color { r = 1, g = 1, b = 1, a = 1 };
     }
 
     /// <summary>
@@ -289,12 +251,12 @@ namespace UnityEngine
         /// <summary>
         /// Left offset.
         /// </summary>
-        public int left { get; set; }
+        public int left { get; }
 
         /// <summary>
         /// Right offset.
         /// </summary>
-        public int right { get; set; }
+        public int right { get; }
 
         /// <summary>
         /// Top offset.

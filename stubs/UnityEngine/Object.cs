@@ -76,17 +76,17 @@ namespace UnityEngine
         /// <summary>
         /// The components of type T on active scene objects, those kept across loads included.
         /// </summary>
-        public static T[] FindObjectsOfType<T>() where T : Object => FindLive<T>(false).ToArray();
+        public static T[] FindObjectsOfType<T>() where T : Object => FindLive<T>().ToArray();
 
         /// <summary>
-        /// Components of type T on active scene objects in hierarchy order; with <paramref name="enabledOnly"/>, disabled Behaviours are left out.
+        /// Components of type T on active scene objects in hierarchy order.
         /// </summary>
-        internal static List<T> FindLive<T>(bool enabledOnly = true)
+        internal static List<T> FindLive<T>()
         {
             var list = new List<T>();
             foreach (GameObject go in Engine._objects.Where(g => g._transform._parent == null).ToList())
             {
-                go.Collect(list, enabledOnly);
+                go.Collect(list);
             }
 
             return list;
@@ -95,7 +95,7 @@ namespace UnityEngine
         /// <summary>
         /// Copies <paramref name="original"/>'s whole GameObject hierarchy and returns the copy of <paramref name="original"/>.
         /// </summary>
-        public static T Instantiate<T>(T original, Transform parent = null) where T : Object
+        public static T Instantiate<T>(T original) where T : Object
         {
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject source = original as GameObject ?? (original as Component).gameObject;
@@ -107,11 +107,6 @@ namespace UnityEngine
                 {
                     CopyFields(pair.Key, pair.Value, map);
                 }
-            }
-
-            if (parent != null)
-            {
-                copy._transform.Attach(parent);
             }
 
             Engine.Refresh(copy);

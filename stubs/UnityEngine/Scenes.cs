@@ -8,8 +8,7 @@ namespace UnityEngine.SceneManagement
     /// </summary>
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single
     }
 
     /// <summary>
@@ -17,10 +16,6 @@ namespace UnityEngine.SceneManagement
     /// </summary>
     public struct Scene
     {
-        /// <summary>
-        /// The scene's index in the build scenes.
-        /// </summary>
-        public int buildIndex { get; internal set; }
     }
 
     /// <summary>
@@ -43,6 +38,6 @@ namespace UnityEngine.SceneManagement
         /// </summary>
         public static void LoadScene(int sceneBuildIndex) => Engine._sceneToLoad = sceneBuildIndex;
 
-        internal static void Loaded(int index) => sceneLoaded?.Invoke(new Scene { buildIndex = index }, LoadSceneMode.Single);
+        internal static void Loaded() => sceneLoaded?.Invoke(new Scene(), LoadSceneMode.Single);
     }
 }

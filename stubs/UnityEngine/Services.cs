@@ -72,7 +72,7 @@ namespace UnityEngine
         /// <summary>
         /// The int stored under <paramref name="key"/>, else <paramref name="defaultValue"/>.
         /// </summary>
-        public static int GetInt(string key, int defaultValue = 0) => _ints.TryGetValue(key, out int value) ? value : defaultValue;
+        public static int GetInt(string key, int defaultValue) => _ints.TryGetValue(key, out int value) ? value : defaultValue;
 
         /// <summary>
         /// Stores an int under <paramref name="key"/>.
@@ -118,11 +118,6 @@ namespace UnityEngine
     /// </summary>
     public enum KeyCode
     {
-        None = 0,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         LeftControl = 306
     }
 

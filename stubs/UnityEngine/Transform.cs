@@ -16,20 +16,10 @@ namespace UnityEngine
         [NonSerialized]
         internal List<Transform> _children = new List<Transform>();
 
-        private Vector3 _localPosition;
-
-        private Quaternion _localRotation;
-
-        private Vector3 _localScale = Vector3.one;
-
         /// <summary>
         /// Position in the parent's space.
         /// </summary>
-        public virtual Vector3 localPosition
-        {
-            get => _localPosition;
-            set => _localPosition = value;
-        }
+        public virtual Vector3 localPosition { get; set; }
 
         /// <summary>
         /// World position: the parent's position plus its scale times the local position.
@@ -54,11 +44,7 @@ namespace UnityEngine
         /// <summary>
         /// Rotation relative to the parent.
         /// </summary>
-        public Quaternion localRotation
-        {
-            get => _localRotation;
-            set => _localRotation = value;
-        }
+        public Quaternion localRotation { get; set; }
 
         /// <summary>
         /// World rotation as Euler angles in degrees (the parent's angles plus the local ones).
@@ -66,10 +52,10 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get => new Quaternion(Euler).eulerAngles;
-            set => _localRotation = new Quaternion(_parent == null ? value : value - _parent.Euler);
+            set => localRotation = new Quaternion(_parent == null ? value : value - _parent.Euler);
         }
 
-        private Vector3 Euler => _parent == null ? _localRotation._euler : _parent.Euler + _localRotation._euler;
+        private Vector3 Euler => _parent == null ? localRotation._euler : _parent.Euler + localRotation._euler;
 
         /// <summary>
         /// The world direction of the local z axis.
@@ -86,16 +72,12 @@ namespace UnityEngine
         /// <summary>
         /// Scale relative to the parent.
         /// </summary>
-        public Vector3 localScale
-        {
-            get => _localScale;
-            set => _localScale = value;
-        }
+        public Vector3 localScale { get; set; } = Vector3.one;
 
         /// <summary>
         /// World scale.
         /// </summary>
-        public Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
+        public Vector3 lossyScale => _parent == null ? localScale : Vector3.Scale(_parent.lossyScale, localScale);
 
         /// <summary>
         /// The parent, or null; setting it keeps the local values.

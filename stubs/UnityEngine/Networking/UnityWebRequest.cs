@@ -41,10 +41,7 @@ namespace UnityEngine.Networking
         /// <summary>
         /// Makes a GET request for <paramref name="uri"/>.
         /// </summary>
-        public static UnityWebRequest Get(string uri)
-        {
-            return new UnityWebRequest(uri, new DownloadHandler());
-        }
+        public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, new DownloadHandler());
 
         /// <summary>
         /// Sends the request; it is complete when this returns, and the operation is done.
@@ -128,9 +125,6 @@ namespace UnityEngine.Networking
         /// <summary>
         /// Makes a GET request for the image at <paramref name="uri"/>.
         /// </summary>
-        public static UnityWebRequest GetTexture(string uri)
-        {
-            return new UnityWebRequest(uri, new DownloadHandlerTexture());
-        }
+        public static UnityWebRequest GetTexture(string uri) => new UnityWebRequest(uri, new DownloadHandlerTexture());
     }
 }

@@ -9,18 +9,15 @@ namespace UnityEngine
     public enum RenderMode
     {
         ScreenSpaceOverlay = 0,
-        ScreenSpaceCamera = 1,
         WorldSpace = 2
     }
 
     /// <summary>
-    /// Root of a UI; a canvas without a parent sits at the screen's centre, scaled by its scale factor.
+    /// Root of a UI; a canvas without a parent sits at the screen's centre.
     /// </summary>
     [RequireComponent(typeof(RectTransform))]
     public class Canvas : Behaviour
     {
-        private float _scaleFactor = 1;
-
         /// <summary>
         /// How the canvas is drawn.
         /// </summary>
@@ -37,20 +34,9 @@ namespace UnityEngine
         public int targetDisplay { get; set; }
 
         /// <summary>
-        /// Scale of the canvas (default 1); a root canvas takes it as its local scale.
+        /// Scale of the canvas: always 1 here.
         /// </summary>
-        public float scaleFactor
-        {
-            get => _scaleFactor;
-            set
-            {
-                _scaleFactor = value;
-                if (transform.parent == null)
-                {
-                    transform.localScale = new Vector3(value, value, value);
-                }
-            }
-        }
+        public float scaleFactor => 1;
     }
 
     /// <summary>
@@ -89,9 +75,7 @@ namespace UnityEngine.UI
         /// </summary>
         public enum ScaleMode
         {
-            ConstantPixelSize,
-            ScaleWithScreenSize,
-            ConstantPhysicalSize
+            ScaleWithScreenSize = 1
         }
 
         /// <summary>
@@ -99,9 +83,7 @@ namespace UnityEngine.UI
         /// </summary>
         public enum ScreenMatchMode
         {
-            MatchWidthOrHeight,
-            Expand,
-            Shrink
+            MatchWidthOrHeight
         }
 
         /// <summary>
@@ -141,10 +123,7 @@ namespace UnityEngine.UI
         /// </summary>
         public enum BlockingObjects
         {
-            None = 0,
-            TwoD = 1,
-            ThreeD = 2,
-            All = 3
+            None = 0
         }
 
         /// <summary>

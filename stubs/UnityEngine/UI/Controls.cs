@@ -16,10 +16,7 @@ namespace UnityEngine.UI
         /// </summary>
         public enum Transition
         {
-            None,
-            ColorTint,
-            SpriteSwap,
-            Animation
+            None
         }
 
         /// <summary>
@@ -44,7 +41,7 @@ namespace UnityEngine.UI
         /// <summary>
         /// Raised when the button is clicked.
         /// </summary>
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
     /// <summary>
@@ -58,11 +55,7 @@ namespace UnityEngine.UI
         /// </summary>
         public enum AspectMode
         {
-            None,
-            WidthControlsHeight,
-            HeightControlsWidth,
-            FitInParent,
-            EnvelopeParent
+            WidthControlsHeight = 1
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: UIBehaviour and the pointer drag events of UnityEngine.EventSystems.
+// Stand-in for the Unity engine: UIBehaviour and the pointer event data of UnityEngine.EventSystems.
 namespace UnityEngine.EventSystems
 {
     /// <summary>
@@ -17,38 +17,5 @@ namespace UnityEngine.EventSystems
         /// Pointer movement since the last event.
         /// </summary>
         public Vector2 delta { get; set; }
-    }
-
-    /// <summary>
-    /// Receives the start of a drag.
-    /// </summary>
-    public interface IBeginDragHandler
-    {
-        /// <summary>
-        /// Called when a drag starts.
-        /// </summary>
-        void OnBeginDrag(PointerEventData eventData);
-    }
-
-    /// <summary>
-    /// Receives the moves of a drag.
-    /// </summary>
-    public interface IDragHandler
-    {
-        /// <summary>
-        /// Called when the pointer moves during a drag.
-        /// </summary>
-        void OnDrag(PointerEventData eventData);
-    }
-
-    /// <summary>
-    /// Receives the end of a drag.
-    /// </summary>
-    public interface IEndDragHandler
-    {
-        /// <summary>
-        /// Called when a drag ends.
-        /// </summary>
-        void OnEndDrag(PointerEventData eventData);
     }
 }

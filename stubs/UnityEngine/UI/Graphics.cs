@@ -61,7 +61,7 @@ namespace UnityEngine.UI
         /// <summary>
         /// Colour of the graphic.
         /// </summary>
-        public Color color { get; set; } = Color.white;
+        public Color color { get; set; }
 
         /// <summary>
         /// The material the graphic is drawn with, one for each graphic.

@@ -14,8 +14,6 @@ namespace UnityEngine
         public enum Edge
         {
             Left = 0,
-            Right = 1,
-            Top = 2,
             Bottom = 3
         }
 
@@ -151,11 +149,10 @@ namespace UnityEngine
         /// </summary>
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
         {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool far = edge == Edge.Top || edge == Edge.Right;
-            _anchorMin[axis] = _anchorMax[axis] = far ? 1 : 0;
+            int axis = edge == Edge.Bottom ? 1 : 0;
+            _anchorMin[axis] = _anchorMax[axis] = 0;
             _sizeDelta[axis] = size;
-            _anchoredPosition[axis] = far ? -inset - size * (1 - _pivot[axis]) : inset + size * _pivot[axis];
+            _anchoredPosition[axis] = inset + size * _pivot[axis];
         }
     }
 
@@ -178,13 +175,6 @@ namespace UnityEngine
         /// Marks <paramref name="drivenProperties"/> of <paramref name="rectTransform"/> as driven by <paramref name="driver"/>.
         /// </summary>
         public void Add(Object driver, RectTransform rectTransform, DrivenTransformProperties drivenProperties)
-        {
-        }
-
-        /// <summary>
-        /// Releases every driven property.
-        /// </summary>
-        public void Clear()
         {
         }
     }

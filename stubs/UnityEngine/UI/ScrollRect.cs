@@ -7,7 +7,7 @@ namespace UnityEngine.UI
     /// Scrolls its content when dragged; after a drag the content moves on and slows down.
     /// </summary>
     [RequireComponent(typeof(RectTransform))]
-    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler, IEndDragHandler
+    public class ScrollRect : UIBehaviour
     {
         private bool _dragging;
 
@@ -29,12 +29,12 @@ namespace UnityEngine.UI
         /// <summary>
         /// Part of the velocity left after each second.
         /// </summary>
-        public float decelerationRate { get; set; } = 0.135f;
+        public float decelerationRate => 0.135f;
 
         /// <summary>
-        /// Whether the content moves on after a drag.
+        /// Whether the content moves on after a drag: always here.
         /// </summary>
-        public bool inertia { get; set; } = true;
+        public bool inertia => true;
 
         /// <summary>
         /// Starts a drag.
@@ -57,10 +57,7 @@ namespace UnityEngine.UI
         /// <summary>
         /// Ends a drag; the velocity carries the content on.
         /// </summary>
-        public virtual void OnEndDrag(PointerEventData eventData)
-        {
-            _dragging = false;
-        }
+        public virtual void OnEndDrag(PointerEventData eventData) => _dragging = false;
 
         /// <summary>
         /// Carries the content on by its decaying velocity.
@@ -69,12 +66,6 @@ namespace UnityEngine.UI
         {
             if (_dragging || velocity == Vector2.zero)
             {
-                return;
-            }
-
-            if (!inertia)
-            {
-                velocity = Vector2.zero;
                 return;
             }
 
@@ -95,9 +86,6 @@ namespace UnityEngine.UI
         /// <summary>
         /// Moves the content to <paramref name="position"/>.
         /// </summary>
-        protected virtual void SetContentAnchoredPosition(Vector2 position)
-        {
-            content.anchoredPosition = position;
-        }
+        protected virtual void SetContentAnchoredPosition(Vector2 position) => content.anchoredPosition = position;
     }
 }
