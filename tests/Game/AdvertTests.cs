@@ -1,7 +1,5 @@
-using System;
 using GoogleMobileAds.Api;
 using UnityEngine;
-using VelraVel.Ads.Admob.Runtime;
 using Xunit;
 
 namespace Game
@@ -14,25 +12,14 @@ namespace Game
         [Fact]
         public void AnInterstitialWithinTheDelayOfTheLastOneIsSkipped()
         {
-            Play.Menu();
-            Play.PassAdDelay();
-            Play.ToRace();
-            Assert.True(TestKit.RunUntil(AdvertManager.Instance.IsInterstitialReady));
-            int closed = 0;
-            EventHandler<EventArgs> count = (sender, args) => closed++;
-            AdmobAdsManager.Instance.OnInterstitialAdClosed += count;
-            try
+            Play.ToRaceWithAdReady();
+            Assert.Equal(1, Play.InterstitialsClosedWhile(() =>
             {
                 Play.Run("InGameManager RestartRace");
                 Assert.True(TestKit.RunUntil(() => Play.Active("ReadyScreen")));
                 Play.Run("InGameManager NextTrack");
                 Assert.True(TestKit.RunUntil(() => Play.Active("ReadyScreen") && Play.Active("Track2")));
-                Assert.Equal(1, closed);
-            }
-            finally
-            {
-                AdmobAdsManager.Instance.OnInterstitialAdClosed -= count;
-            }
+            }));
         }
 
         [Fact]

@@ -1,6 +1,4 @@
-using System;
 using UnityEngine;
-using VelraVel.Ads.Admob.Runtime;
 using Xunit;
 using Object = UnityEngine.Object;
 
@@ -52,28 +50,17 @@ namespace Game
         [Fact]
         public void RestartRaceShowsAnInterstitialThenReloadsTheTrackThroughTheLoadingScreen()
         {
-            Play.Menu();
-            Play.PassAdDelay();
-            Play.ToRace();
-            Assert.True(TestKit.RunUntil(AdvertManager.Instance.IsInterstitialReady));
+            Play.ToRaceWithAdReady();
             InGameManager race = Play.Get<InGameManager>("InGameManager");
             Shows loading = Play.Watch("LoadingScreen");
-            int closed = 0;
-            EventHandler<EventArgs> count = (sender, args) => closed++;
-            AdmobAdsManager.Instance.OnInterstitialAdClosed += count;
-            try
+            Assert.Equal(1, Play.InterstitialsClosedWhile(() =>
             {
                 Play.Run("InGameManager RestartRace");
                 Assert.True(TestKit.RunUntil(() => Play.Active("ReadyScreen")));
-                Assert.Equal(1, loading.Count);
-                Assert.True(race == null);
-                Assert.True(Play.Active("Track1"));
-                Assert.Equal(1, closed);
-            }
-            finally
-            {
-                AdmobAdsManager.Instance.OnInterstitialAdClosed -= count;
-            }
+            }));
+            Assert.Equal(1, loading.Count);
+            Assert.True(race == null);
+            Assert.True(Play.Active("Track1"));
         }
 
         [Fact]

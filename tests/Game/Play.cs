@@ -1,5 +1,7 @@
+using System;
 using System.Linq;
 using UnityEngine;
+using VelraVel.Ads.Admob.Runtime;
 using Xunit;
 
 namespace Game
@@ -60,6 +62,37 @@ namespace Game
             Time.captureDeltaTime = 31f;
             Engine.RunFrame();
             Time.captureDeltaTime = step;
+        }
+
+        /// <summary>
+        /// Starts the game and loads track 1 once the interstitial is ready and its delay has passed.
+        /// </summary>
+        public static void ToRaceWithAdReady()
+        {
+            Menu();
+            PassAdDelay();
+            ToRace();
+            Assert.True(TestKit.RunUntil(AdvertManager.Instance.IsInterstitialReady));
+        }
+
+        /// <summary>
+        /// Runs <paramref name="play"/> and returns how many interstitials closed meanwhile.
+        /// </summary>
+        public static int InterstitialsClosedWhile(Action play)
+        {
+            int closed = 0;
+            EventHandler<EventArgs> count = (sender, args) => closed++;
+            AdmobAdsManager.Instance.OnInterstitialAdClosed += count;
+            try
+            {
+                play();
+            }
+            finally
+            {
+                AdmobAdsManager.Instance.OnInterstitialAdClosed -= count;
+            }
+
+            return closed;
         }
 
         /// <summary>
