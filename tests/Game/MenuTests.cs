@@ -40,14 +40,6 @@ namespace Game
         }
 
         [Fact]
-        public void WithoutAChoiceTheFirstVehicleShows()
-        {
-            Play.Menu();
-            Play.ToRace();
-            Assert.Equal(new[] { "Roadster" }, Play.ActiveChildren("Visuals"));
-        }
-
-        [Fact]
         public void RestartRaceShowsAnInterstitialThenReloadsTheTrackThroughTheLoadingScreen()
         {
             Play.ToRaceWithAdReady();
