@@ -21,9 +21,7 @@ namespace DG.Tweening
             if (_instance == null)
             {
                 _tweens.Clear();
-                GameObject updater = new GameObject("TweenUpdater") { hideFlags = HideFlags.HideAndDontSave };
-                DontDestroyOnLoad(updater);
-                _instance = updater.AddComponent<TweenUpdater>();
+                _instance = Engine.Helper<TweenUpdater>();
             }
 
             if (!_tweens.Contains(tween))

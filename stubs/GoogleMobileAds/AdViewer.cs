@@ -30,9 +30,7 @@ namespace GoogleMobileAds.Api
         {
             if (_instance == null)
             {
-                GameObject viewer = new GameObject("AdViewer") { hideFlags = HideFlags.HideAndDontSave };
-                DontDestroyOnLoad(viewer);
-                _instance = viewer.AddComponent<AdViewer>();
+                _instance = Engine.Helper<AdViewer>();
             }
         }
 

@@ -163,10 +163,20 @@ namespace UnityEngine
             Time._fixedTime = Time._time;
         }
 
+        /// <summary>
+        /// A stand-in's helper: a T on a new hidden object, named after T, that survives scene loads.
+        /// </summary>
+        internal static T Helper<T>() where T : MonoBehaviour
+        {
+            var go = new GameObject(typeof(T).Name) { hideFlags = HideFlags.HideAndDontSave };
+            Object.DontDestroyOnLoad(go);
+            return go.AddComponent<T>();
+        }
+
         private static void Load(int index)
         {
             _sceneToLoad = -1;
-            Kill(_objects.Where(g => g._transform._parent == null && !g._kept).ToList<Object>());
+            Kill(Roots().Where(g => !g._kept).ToList<Object>());
             _building = true;
             try
             {
@@ -177,13 +187,15 @@ namespace UnityEngine
                 _building = false;
             }
 
-            foreach (GameObject go in _objects.Where(g => g._transform._parent == null).ToList())
+            foreach (GameObject go in Roots())
             {
                 Refresh(go);
             }
 
             SceneManager.Loaded();
         }
+
+        internal static List<GameObject> Roots() => _objects.Where(g => g._transform._parent == null).ToList();
 
         private static void Each(string method)
         {

@@ -15,8 +15,6 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, FieldInfo[]> _fields = new Dictionary<Type, FieldInfo[]>();
 
-        private string _name;
-
         internal bool _destroyed;
 
         internal bool _dying;
@@ -24,11 +22,7 @@ namespace UnityEngine
         /// <summary>
         /// The object's name.
         /// </summary>
-        public virtual string name
-        {
-            get => _name;
-            set => _name = value;
-        }
+        public virtual string name { get; set; }
 
         /// <summary>
         /// Whether the object is hidden or saved.
@@ -66,7 +60,7 @@ namespace UnityEngine
         /// <summary>
         /// Keeps the root of <paramref name="target"/> when a scene loads.
         /// </summary>
-        public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).transform.root.gameObject._kept = true;
+        public static void DontDestroyOnLoad(Object target) => GameObjectOf(target).transform.root.gameObject._kept = true;
 
         /// <summary>
         /// The first component of type T on an active scene object, or null.
@@ -84,7 +78,7 @@ namespace UnityEngine
         internal static List<T> FindLive<T>()
         {
             var list = new List<T>();
-            foreach (GameObject go in Engine._objects.Where(g => g._transform._parent == null).ToList())
+            foreach (GameObject go in Engine.Roots())
             {
                 go.Collect(list);
             }
@@ -98,7 +92,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object
         {
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
-            GameObject source = original as GameObject ?? (original as Component).gameObject;
+            GameObject source = GameObjectOf(original);
             GameObject copy = Clone(source, map);
             copy.name = source.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -112,6 +106,8 @@ namespace UnityEngine
             Engine.Refresh(copy);
             return (T)map[original];
         }
+
+        internal static GameObject GameObjectOf(Object o) => o as GameObject ?? (o as Component)?.gameObject;
 
         private static GameObject Clone(GameObject source, Dictionary<Object, Object> map)
         {
@@ -175,8 +171,7 @@ namespace UnityEngine
                     Array array = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
                     for (int i = 0; i < a.Length; i++)
                     {
-                        object item = Copy(a.GetValue(i), map);
-                        array.SetValue(item == map ? null : item, i);
+                        array.SetValue(CopyItem(a.GetValue(i), map), i);
                     }
 
                     return array;
@@ -188,8 +183,7 @@ namespace UnityEngine
                 var list = (IList)Activator.CreateInstance(type);
                 foreach (object item in (IList)value)
                 {
-                    object x = Copy(item, map);
-                    list.Add(x == map ? null : x);
+                    list.Add(CopyItem(item, map));
                 }
 
                 return list;
@@ -203,6 +197,12 @@ namespace UnityEngine
             object result = New(type);
             CopyFields(value, result, map);
             return result;
+        }
+
+        private static object CopyItem(object item, Dictionary<Object, Object> map)
+        {
+            object copy = Copy(item, map);
+            return copy == map ? null : copy;
         }
 
         internal static object New(Type type) => type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null

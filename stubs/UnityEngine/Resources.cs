@@ -21,7 +21,7 @@ namespace UnityEngine
         public static void Register(string path, Object asset)
         {
             _assets[path] = asset;
-            (asset as GameObject ?? (asset as Component)?.gameObject)?.MarkAsset();
+            Object.GameObjectOf(asset)?.MarkAsset();
         }
 
         /// <summary>
