@@ -136,7 +136,7 @@ namespace UnityEngine
                 for (Type t = type; t != typeof(Component) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
                 {
                     list.AddRange(t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                        .Where(f => !f.IsInitOnly && (f.Attributes & FieldAttributes.NotSerialized) == 0 && (t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField)))));
+                        .Where(f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (t.Assembly == typeof(Object).Assembly || f.IsPublic || f.IsDefined(typeof(SerializeField)))));
                 }
 
                 _fields[type] = fields = list.ToArray();
@@ -189,7 +189,7 @@ namespace UnityEngine
                 return list;
             }
 
-            if ((type.Attributes & TypeAttributes.Serializable) == 0 || value is Delegate || type.Assembly == typeof(object).Assembly)
+            if (!type.IsDefined(typeof(SerializableAttribute), false) || value is Delegate || type.Assembly == typeof(object).Assembly)
             {
                 return map;
             }
