@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using VelraVel.Common.Data.Runtime;
 using VelraVel.Gui.Runtime;
-using VelraVel.Gui.Runtime.Enums;
 using VelraVel.Gui.Runtime.Layouts.ScrollingMenu;
 
 /// <summary>
@@ -63,7 +62,7 @@ public static class Program
             }
 
             (scrollRect.content, scrollRect.viewport) = ((RectTransform)menu.transform, viewport);
-            menu.Set("_layoutDirection", LayoutDirection.Negative).Set("_rectTransform", menu.transform).Set("_scrollRect", scrollRect)
+            menu.Set("_rectTransform", menu.transform).Set("_scrollRect", scrollRect)
                 .Set("_selectionArea", Add<RectTransform>("Selection Area", viewport)).Set("_items", items);
         });
 

@@ -180,7 +180,7 @@ namespace Library
             Assert.Equal(new[] { "in True", "out True" }, seen);
         }
 
-        private static (ScrollingMenuLayout Menu, ContentDrivenScrollRect ScrollRect) MenuScene(bool vertical)
+        private static (ScrollingMenuLayout Menu, ContentDrivenScrollRect ScrollRect) MenuScene(bool vertical, LayoutDirection direction)
         {
             ScrollingMenuLayout menu = null;
             ContentDrivenScrollRect scrollRect = null;
@@ -200,7 +200,7 @@ namespace Library
 
                 (scrollRect.content, scrollRect.viewport) = (content, viewport);
                 menu = vertical ? content.gameObject.AddComponent<ScrollingMenuLayoutVertical>() : content.gameObject.AddComponent<ScrollingMenuLayoutHorizontal>();
-                menu.Set("_layoutDirection", LayoutDirection.Negative).Set("_rectTransform", content).Set("_scrollRect", scrollRect)
+                menu.Set("_layoutDirection", direction).Set("_rectTransform", content).Set("_scrollRect", scrollRect)
                     .Set("_selectionArea", Child("Selection", viewport)).Set("_items", items).Set("_scrollingMenuEffectThreshold", 200f);
             });
             Engine.RunFrame();
@@ -210,12 +210,12 @@ namespace Library
         private static float Offset(ScrollingMenuLayout menu, int item) => menu.Items[item].Position[menu.LayoutAxis] - menu.transform.parent.Find("Selection").position[menu.LayoutAxis];
 
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public void ScrollingMenu_LaysOutFromSelectionAreaAndSelects(bool vertical)
+        [InlineData(false, LayoutDirection.Positive)]
+        [InlineData(true, LayoutDirection.Negative)]
+        public void ScrollingMenu_LaysOutFromSelectionAreaAndSelects(bool vertical, LayoutDirection direction)
         {
-            var menu = MenuScene(vertical).Menu;
-            Assert.Equal(new[] { 0f, -100f, -200f }, new[] { 0, 1, 2 }.Select(i => MathF.Round(Offset(menu, i), 2)));
+            var menu = MenuScene(vertical, direction).Menu;
+            Assert.Equal(new[] { 0f, 100f * (int)direction, 200f * (int)direction }, new[] { 0, 1, 2 }.Select(i => MathF.Round(Offset(menu, i), 2)));
 
             menu.SelectItem(4);
             Assert.Equal(0f, Offset(menu, 4), 3);
@@ -233,7 +233,7 @@ namespace Library
         [Fact]
         public void ScrollingMenu_DragReleasedWithSpeedSnapsToItemNearestPredictedRest()
         {
-            var (menu, scrollRect) = MenuScene(false);
+            var (menu, scrollRect) = MenuScene(false, LayoutDirection.Negative);
 
             scrollRect.OnBeginDrag(new PointerEventData());
             for (int i = 0; i < 3; i++)

@@ -331,7 +331,7 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
                 if (adjustContentSize)
                 {
                     sizes[i] = itemSize;
-                    insets[i] = _rectTransform.rect.size[LayoutAxis] * item.RectTransform.anchorMin[LayoutAxis] + item.AnchoredPosition[LayoutAxis] - pivotOffset;
+                    insets[i] = _rectTransform.rect.size[LayoutAxis] * item.RectTransform.anchorMin[LayoutAxis] + item.AnchoredPosition[LayoutAxis] - itemSize * item.RectTransform.pivot[LayoutAxis];
                 }
 
                 if (i == _items.Length - 1)
@@ -359,7 +359,7 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
             {
                 Vector2 offset = Vector2.zero;
                 offset[LayoutAxis] = itemPosition - _rectTransform.rect.size[LayoutAxis];
-                _rectTransform.offsetMin = offset;
+                _rectTransform.offsetMax = offset;
             }
 
             for (int i = 0; i < _items.Length; i++)
