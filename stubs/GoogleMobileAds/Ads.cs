@@ -1,5 +1,6 @@
 // Stand-in for Google Mobile Ads: banner, interstitial and rewarded video ads, without a network.
 using System;
+using UnityEngine;
 
 namespace GoogleMobileAds.Api
 {
@@ -35,7 +36,7 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>
-        /// Shows the loaded ad, which is then no longer loaded; the viewer closes it on a later frame.
+        /// Shows (prints) the loaded ad, which is then no longer loaded; the viewer closes it on a later frame.
         /// </summary>
         public virtual void Show()
         {
@@ -45,6 +46,7 @@ namespace GoogleMobileAds.Api
             }
 
             _loaded = false;
+            Debug.Log(GetType().Name + " shown");
             AdViewer.Later(() =>
             {
                 Watched();
