@@ -159,8 +159,9 @@ public sealed class AdvertManager
     {
         // The starting value of -float.MaxValue makes the first difference huge, so the first
         // interstitial is never throttled. Example: with InterstitialDelay 30, a last close at 100
-        // s and now 120 s, 20 < 30, so the ad is skipped.
-        if (!ignoreTimer && Time.realtimeSinceStartup - _lastTimeSinceInterstitialShown < DefaultResource<AdmobAdsSettings>.Instance.InterstitialDelay)
+        // s and now 120 s, 20 < 30, so the ad is skipped. Without settings no ad was made, so
+        // there is no delay to keep.
+        if (!ignoreTimer && DefaultResource<AdmobAdsSettings>.Instance != null && Time.realtimeSinceStartup - _lastTimeSinceInterstitialShown < DefaultResource<AdmobAdsSettings>.Instance.InterstitialDelay)
         {
             // A skipped ad invokes the callback synchronously, while a shown ad invokes it later
             // from the main-thread queue. Callers must cope with both.

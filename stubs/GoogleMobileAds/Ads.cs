@@ -12,6 +12,11 @@ namespace GoogleMobileAds.Api
         private bool _loaded;
 
         /// <summary>
+        /// Whether the ad has been shown.
+        /// </summary>
+        protected bool Shown { get; private set; }
+
+        /// <summary>
         /// Raised on a later frame once a load has finished.
         /// </summary>
         public event EventHandler<EventArgs> OnAdLoaded;
@@ -46,12 +51,20 @@ namespace GoogleMobileAds.Api
             }
 
             _loaded = false;
+            Shown = true;
             Debug.Log(GetType().Name + " shown");
             AdViewer.Later(() =>
             {
                 Watched();
                 OnAdClosed?.Invoke(this, EventArgs.Empty);
             });
+        }
+
+        /// <summary>
+        /// Releases the ad.
+        /// </summary>
+        public virtual void Destroy()
+        {
         }
 
         /// <summary>
@@ -118,10 +131,15 @@ namespace GoogleMobileAds.Api
         /// Hides the banner.
         /// </summary>
         public void Hide() => IsVisible = false;
+
+        /// <summary>
+        /// Removes the banner from the screen.
+        /// </summary>
+        public override void Destroy() => Hide();
     }
 
     /// <summary>
-    /// A full-screen ad.
+    /// A full-screen ad, used once: a shown interstitial loads no other ad.
     /// </summary>
     public class InterstitialAd : Ad
     {
@@ -133,9 +151,15 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>
-        /// Loads an ad.
+        /// Loads an ad, unless this interstitial has been shown.
         /// </summary>
-        public void LoadAd(AdRequest request) => Load();
+        public void LoadAd(AdRequest request)
+        {
+            if (!Shown)
+            {
+                Load();
+            }
+        }
     }
 
     /// <summary>

@@ -181,9 +181,9 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>
-        /// The platform: Android.
+        /// The platform: Android, settable by the host or a test.
         /// </summary>
-        public static RuntimePlatform platform => RuntimePlatform.Android;
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
 
         /// <summary>
         /// False: not the editor.

@@ -85,6 +85,7 @@ namespace Library
             var ads = Start();
             BannerView banner = null;
 
+            ads.LoadBanner();
             ads.LoadBanner(GoogleMobileAds.Api.AdSize.MediumRectangle, AdPosition.Top);
             ads.OnBannerAdLoaded += (s, e) => banner = (BannerView)s;
             ads.LoadBanner();
@@ -96,6 +97,9 @@ namespace Library
             Assert.True(banner.IsVisible);
             ads.HideBanner();
             Assert.False(banner.IsVisible);
+            ads.ShowBanner();
+            ads.LoadBanner(GoogleMobileAds.Api.AdSize.MediumRectangle, AdPosition.Top);
+            Assert.False(banner.IsVisible);
         }
 
         [Theory]
@@ -106,7 +110,17 @@ namespace Library
             var settings = Settings(overrideShared);
 
             Assert.Equal((!overrideShared, !overrideShared, overrideShared ? 5f : 30f), (settings.IsTestMode, settings.ShowBanner, settings.InterstitialDelay));
+            Assert.Equal(!overrideShared, settings.LoadBannerOnGameStart);
             Assert.Equal(("test-banner-android", "test-rewarded-android"), (settings.BannerId, settings.RewardedInterstitialId));
+            Application.platform = RuntimePlatform.IPhonePlayer;
+            try
+            {
+                Assert.Equal((true, "test-banner-ios"), (settings.IsTestMode, settings.BannerId));
+            }
+            finally
+            {
+                Application.platform = RuntimePlatform.Android;
+            }
         }
 
         private static InHouseBanner InHouseScene(string identifier, string proxy, Action<string> failed, float refreshRate = 30)
@@ -141,11 +155,15 @@ namespace Library
             Engine.RunFrames(240);
             Assert.Equal(1, loads);
             Assert.True(TestKit.RunUntil(() => loads == 2, 120));
+            InHouseAdsManager.Instance.LoadAd(InHouseAdSize.MediumRectangle);
+            Assert.True(TestKit.RunUntil(() => loads == 3));
+            Assert.Same(InHouseAdsManager.Instance[InHouseAdSize.LargeMobileBanner].Texture2D, image.texture);
         }
 
         [Theory]
         [InlineData("com.example.unknown", "Unknown game identifier: com.example.unknown")]
         [InlineData("com.example.noinventory", "No inventory.")]
+        [InlineData("images/promoted-game-300x250.png", "The server response could not be deserialize.")]
         [InlineData("com.example.game", null)]
         public void InHouseAds_FailuresReachOnAdFailedToLoad(string identifier, string expected)
         {

@@ -50,11 +50,14 @@ namespace Library
             var label = new GameObject("Label").AddComponent<Label>();
             TextField textField = text;
             var labelField = TextField.GetTextFieldComponent(label.gameObject);
+            // A Text set in the inspector: the hidden Text field stays empty.
+            var assigned = new GameObject("Assigned").AddComponent<Text>();
+            var assignedField = new TextField().Set("_textAsset", assigned);
 
-            (textField.text, textField.fontSize, labelField.text, labelField.fontSize) = ("Hi", 20.7f, "Ho", 20.7f);
+            (textField.text, textField.fontSize, labelField.text, labelField.fontSize, assignedField.fontSize) = ("Hi", 20.7f, "Ho", 20.7f, 20.7f);
 
-            Assert.Equal(("Hi", 20, "Ho", 20.7f), (text.text, text.fontSize, label.text, label.fontSize));
-            Assert.Equal(("Hi", 20f, "Ho", 20.7f), (textField.text, textField.fontSize, labelField.text, labelField.fontSize));
+            Assert.Equal(("Hi", 20, "Ho", 20.7f, 20), (text.text, text.fontSize, label.text, label.fontSize, assigned.fontSize));
+            Assert.Equal(("Hi", 20f, "Ho", 20.7f, 20f), (textField.text, textField.fontSize, labelField.text, labelField.fontSize, assignedField.fontSize));
         }
 
         [Fact]

@@ -96,6 +96,12 @@ namespace Library
         {
             var popup = PopupManager.GetPopupInstance(PopupScene(), PopupPath);
             Time.timeScale = 0;
+            popup.Show(1);
+            Engine.RunFrames(30);
+            popup.AcceptButton.onClick.Invoke();
+            popup.Show();
+            Engine.RunFrames(40);
+            Assert.True(popup.IsShowing);
 
             popup.Show(1);
             Engine.RunFrames(55);
@@ -209,6 +215,15 @@ namespace Library
 
         private static float Offset(ScrollingMenuLayout menu, int item) => menu.Items[item].Position[menu.LayoutAxis] - menu.transform.parent.Find("Selection").position[menu.LayoutAxis];
 
+        // Whether the content covers the viewport along the menu's axis, as a clamped scroll rect keeps it.
+        private static bool CoversViewport(ScrollingMenuLayout menu)
+        {
+            int axis = menu.LayoutAxis;
+            float Edge(RectTransform rect, float side) => rect.position[axis] + (side - rect.pivot[axis]) * rect.rect.size[axis];
+            var viewport = (RectTransform)menu.Content.parent;
+            return Edge(menu.Content, 0) <= Edge(viewport, 0) && Edge(menu.Content, 1) >= Edge(viewport, 1);
+        }
+
         [Theory]
         [InlineData(false, LayoutDirection.Positive)]
         [InlineData(true, LayoutDirection.Negative)]
@@ -216,6 +231,9 @@ namespace Library
         {
             var menu = MenuScene(vertical, direction).Menu;
             Assert.Equal(new[] { 0f, 100f * (int)direction, 200f * (int)direction }, new[] { 0, 1, 2 }.Select(i => MathF.Round(Offset(menu, i), 2)));
+            Assert.True(CoversViewport(menu));
+            menu.SelectItem(5);
+            Assert.True(CoversViewport(menu));
 
             menu.SelectItem(4);
             Assert.Equal(0f, Offset(menu, 4), 3);
@@ -251,29 +269,33 @@ namespace Library
             Assert.InRange(Offset(menu, 3), -1.5f, 1.5f);
         }
 
-        [Fact]
-        public void ExtendableLayoutGroup_StacksChildrenDownWithPaddingAndSizesRect()
+        [Theory]
+        [InlineData(LayoutDirection.Negative)]
+        [InlineData(LayoutDirection.Positive)]
+        public void ExtendableLayoutGroup_StacksChildrenWithPaddingAndSizesRect(LayoutDirection direction)
         {
             RectTransform group = null;
             var children = new RectTransform[4];
+            // The edge that the children stack from: the top going down, the bottom going up.
+            float edge = direction == LayoutDirection.Negative ? 1 : 0;
             TestKit.LoadScene(() =>
             {
                 group = Child("Group", new GameObject("Canvas", typeof(Canvas)).transform);
-                (group.anchorMin, group.anchorMax, group.pivot, group.sizeDelta) = (new Vector2(0, 1), Vector2.one, new Vector2(0.5f, 1), new Vector2(0, 50));
+                (group.anchorMin, group.anchorMax, group.pivot, group.sizeDelta) = (new Vector2(0, edge), new Vector2(1, edge), new Vector2(0.5f, edge), new Vector2(0, 50));
                 group.gameObject.AddComponent<ExtendableVerticalOrHorizontalLayoutGroup>().Set("_layoutAxis", LayoutAxis.Vertical)
-                    .Set("_layoutDirection", LayoutDirection.Negative).padding = new RectOffset { top = 10, bottom = 5 };
+                    .Set("_layoutDirection", direction).padding = new RectOffset { top = 10, bottom = 5 };
                 for (int i = 0; i < 4; i++)
                 {
                     var child = children[i] = Child("Child", group);
-                    (child.anchorMin, child.anchorMax, child.pivot, child.sizeDelta) = (new Vector2(0.5f, 1), new Vector2(0.5f, 1), new Vector2(0.5f, 1), new Vector2(100, new[] { 100, 50, 0, 30 }[i]));
+                    (child.anchorMin, child.anchorMax, child.pivot, child.sizeDelta) = (new Vector2(0.5f, edge), new Vector2(0.5f, edge), new Vector2(0.5f, edge), new Vector2(100, new[] { 100, 50, 0, 30 }[i]));
                     child.gameObject.SetActive(i != 2);
                 }
             });
 
             Engine.RunFrames(2);
 
-            Assert.Equal(new[] { -10f, -110f, -160f }, new[] { children[0].anchoredPosition.y, children[1].anchoredPosition.y, children[3].anchoredPosition.y });
-            Assert.Equal(195f, group.rect.size.y);
+            Assert.Equal(new[] { 10f, 110f, 160f }.Select(y => y * (int)direction), new[] { children[0].anchoredPosition.y, children[1].anchoredPosition.y, children[3].anchoredPosition.y });
+            Assert.Equal((195f, edge), (group.rect.size.y, children[0].anchorMin.y));
         }
 
         private static (TextureOffsetTween Tween, Material Material) TweenScene(bool playOnEnable, int loops, LoopType loopType, Ease ease)

@@ -23,6 +23,9 @@ namespace VelraVel.Gui.Runtime
         [SerializeField] private string _showAnimatorBool;
         [SerializeField] private Animator _animator;
 
+        // Counts the shows, so that a delayed hide only hides the show that asked for it.
+        private int _showCount;
+
         public bool IsShowing { get; private set; }
 
         public TextField TitleText => _titleText;
@@ -109,6 +112,7 @@ namespace VelraVel.Gui.Runtime
         {
             // Set before showing so the pool won't hand out this popup while it is visible.
             IsShowing = true;
+            _showCount++;
 
             if (_animator != null)
             {
@@ -127,8 +131,16 @@ namespace VelraVel.Gui.Runtime
         {
             Show();
 
-            // Hides after delay seconds of real time, so pausing the game doesn't delay it.
-            Run.Coroutine(new WaitForSecondsRealtime(delay), Hide);
+            // Hides after delay seconds of real time, so pausing the game doesn't delay it, unless
+            // the popup has been shown again meanwhile.
+            int show = _showCount;
+            Run.Coroutine(new WaitForSecondsRealtime(delay), () =>
+            {
+                if (show == _showCount)
+                {
+                    Hide();
+                }
+            });
         }
         public void Hide()
         {

@@ -28,8 +28,13 @@ namespace VelraVel.Ads.Admob.Runtime
         // The BannerView of this project.
         private BannerView _bannerAd;
 
-        // The InterstitialAd of this project.
-        private readonly InterstitialAd _interstitialAd;
+        // The InterstitialAd of this project, made again after each one is shown.
+        private InterstitialAd _interstitialAd;
+
+        // The handlers added through the interstitial events, which each new InterstitialAd takes on.
+        private EventHandler<EventArgs> _interstitialAdLoadedHandlers;
+        private EventHandler<EventArgs> _interstitialAdClosedHandlers;
+        private EventHandler<AdFailedToLoadEventArgs> _interstitialAdFailedToLoadHandlers;
         
         // The RewardBasedVideoAd of this project.
         private readonly RewardBasedVideoAd _rewardedInterstitialAd;
@@ -136,6 +141,7 @@ namespace VelraVel.Ads.Admob.Runtime
                 }
                 
                 _interstitialAd.OnAdLoaded += value;
+                _interstitialAdLoadedHandlers += value;
             }
             remove
             {
@@ -146,6 +152,7 @@ namespace VelraVel.Ads.Admob.Runtime
                 }
                 
                 _interstitialAd.OnAdLoaded -= value;
+                _interstitialAdLoadedHandlers -= value;
             }
         }
 
@@ -163,6 +170,7 @@ namespace VelraVel.Ads.Admob.Runtime
                 }
                 
                 _interstitialAd.OnAdClosed += value;
+                _interstitialAdClosedHandlers += value;
             }
             remove
             {
@@ -173,6 +181,7 @@ namespace VelraVel.Ads.Admob.Runtime
                 }
                 
                 _interstitialAd.OnAdClosed -= value;
+                _interstitialAdClosedHandlers -= value;
             }
         }
         
@@ -190,6 +199,7 @@ namespace VelraVel.Ads.Admob.Runtime
                 }
                 
                 _interstitialAd.OnAdFailedToLoad += value;
+                _interstitialAdFailedToLoadHandlers += value;
             }
             remove
             {
@@ -200,6 +210,7 @@ namespace VelraVel.Ads.Admob.Runtime
                 }
                 
                 _interstitialAd.OnAdFailedToLoad -= value;
+                _interstitialAdFailedToLoadHandlers -= value;
             }
         }
 
@@ -344,7 +355,9 @@ namespace VelraVel.Ads.Admob.Runtime
         {
             // Reading _settings here first runs the static constructor, which builds the instance
             // and loads the settings. So the settings are already assigned when these flags are
-            // read. If loading failed, _settings is still null at this point.
+            // read. If loading failed, _settings is still null at this point and nothing is loaded.
+            if (_settings == null) return;
+
             if (_settings.LoadBannerOnGameStart)
                 Instance.LoadBanner();
 
@@ -418,8 +431,7 @@ namespace VelraVel.Ads.Admob.Runtime
             // Initialise the interstitial ad.
             if (_settings.ShowInterstitial && !string.IsNullOrEmpty(_settings.InterstitialId))
             {
-                // The interstitial fields are readonly, so they can only be assigned here. One
-                // InterstitialAd object is reused for every load.
+                // An InterstitialAd shows once, so closing it makes a new one (ReloadInterstitialAd).
                 _interstitialAd = new InterstitialAd(_settings.InterstitialId);
             }
             
@@ -497,6 +509,15 @@ namespace VelraVel.Ads.Admob.Runtime
         /// </summary>
         private void ReloadInterstitialAd(object sender, EventArgs eventArgs)
         {
+            // A shown InterstitialAd loads no other ad, so a new one takes the handlers.
+            _interstitialAd.Destroy();
+            _interstitialAd = new InterstitialAd(_settings.InterstitialId);
+            _interstitialAd.OnAdLoaded += InterstitialAdLoaded;
+            _interstitialAd.OnAdClosed += ReloadInterstitialAd;
+            _interstitialAd.OnAdFailedToLoad += InterstitialAdOnFailedToLoad;
+            _interstitialAd.OnAdLoaded += _interstitialAdLoadedHandlers;
+            _interstitialAd.OnAdClosed += _interstitialAdClosedHandlers;
+            _interstitialAd.OnAdFailedToLoad += _interstitialAdFailedToLoadHandlers;
             LoadInterstitial();
         }
         
@@ -606,15 +627,18 @@ namespace VelraVel.Ads.Admob.Runtime
         /// <param name="adPosition">The AdPosition of the banner.</param>
         public void LoadBanner(AdSize adSize, AdPosition adPosition)
         {
-            // The old banner's handlers are removed and its reference dropped before a new one is
-            // created, so the manager's handlers are not attached to both views. Handlers added
-            // from outside through the public events stay on the old view.
+            // The old banner's handlers are removed and the view destroyed before a new one is
+            // created, so the manager's handlers are not attached to both views, and a load still
+            // in flight on the old view no longer counts. Handlers added from outside through the
+            // public events stay on the old view.
             if (_bannerAd != null)
             {
                 _bannerAd.OnAdLoaded -= BannerAdLoaded;
                 _bannerAd.OnAdClosed -= ReloadBannerAd;
                 _bannerAd.OnAdFailedToLoad -= BannerAdOnFailedToLoad;
+                _bannerAd.Destroy();
                 _bannerAd = null;
+                _loadingBannerAd = false;
             }
 
             // This uses _settings without the null check the other load methods have, so the
@@ -625,8 +649,7 @@ namespace VelraVel.Ads.Admob.Runtime
                 _bannerAd = new BannerView(_settings.BannerId, adSize, adPosition);
             }
             
-            // Unlike LoadBanner(), this only creates and hides the view. It sends no ad request
-            // and does not touch _loadingBannerAd.
+            // Unlike LoadBanner(), this only creates and hides the view. It sends no ad request.
             if (_bannerAd != null)
             {
                 _bannerAd.OnAdLoaded += BannerAdLoaded;

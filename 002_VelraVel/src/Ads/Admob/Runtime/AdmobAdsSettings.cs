@@ -160,14 +160,18 @@ namespace VelraVel.Ads.Admob.Runtime
         
         #region PROPERTIES
 
+        // The block of the platform that the game runs on: iOS's on iOS, else Android's.
+        private PlatformSettings PlatformSettingsInUse =>
+            Application.platform == RuntimePlatform.IPhonePlayer ? _iOSSettings : _androidSettings;
+
         #region Test
 
         /// <summary>
         /// Returns true if test mode should be enabled.
         /// </summary>
         public bool IsTestMode =>
-            _androidSettings.OverrideSharedSettings
-                ? _androidSettings.OverriddenSharedSettings.IsTestMode
+            PlatformSettingsInUse.OverrideSharedSettings
+                ? PlatformSettingsInUse.OverriddenSharedSettings.IsTestMode
                 : _sharedSettings.IsTestMode;
 
         #endregion
@@ -178,25 +182,25 @@ namespace VelraVel.Ads.Admob.Runtime
         /// Returns true if the banner ad should be loaded on game start.
         /// </summary>
         public bool LoadBannerOnGameStart =>
-            ShowBanner && _androidSettings.OverrideSharedSettings
-                ? _androidSettings.OverriddenSharedSettings.LoadBannerOnGameStart
-                : _sharedSettings.LoadBannerOnGameStart;
+            ShowBanner && (PlatformSettingsInUse.OverrideSharedSettings
+                ? PlatformSettingsInUse.OverriddenSharedSettings.LoadBannerOnGameStart
+                : _sharedSettings.LoadBannerOnGameStart);
 
         /// <summary>
         /// Returns true if the interstitial ad should be loaded on game start.
         /// </summary>
         public bool LoadInterstitialOnGameStart =>
-            ShowInterstitial && _androidSettings.OverrideSharedSettings
-                ? _androidSettings.OverriddenSharedSettings.LoadInterstitialOnGameStart
-                : _sharedSettings.LoadInterstitialOnGameStart;
+            ShowInterstitial && (PlatformSettingsInUse.OverrideSharedSettings
+                ? PlatformSettingsInUse.OverriddenSharedSettings.LoadInterstitialOnGameStart
+                : _sharedSettings.LoadInterstitialOnGameStart);
 
         /// <summary>
         /// Returns true if the rewarded interstitial ad should be loaded on game start.
         /// </summary>
         public bool LoadRewardedInterstitialOnGameStart =>
-            ShowRewardedInterstitial && _androidSettings.OverrideSharedSettings
-                ? _androidSettings.OverriddenSharedSettings.LoadRewardedInterstitialOnGameStart
-                : _sharedSettings.LoadRewardedInterstitialOnGameStart;
+            ShowRewardedInterstitial && (PlatformSettingsInUse.OverrideSharedSettings
+                ? PlatformSettingsInUse.OverriddenSharedSettings.LoadRewardedInterstitialOnGameStart
+                : _sharedSettings.LoadRewardedInterstitialOnGameStart);
 
         #endregion
 
@@ -206,24 +210,24 @@ namespace VelraVel.Ads.Admob.Runtime
         /// Returns true if the banner should show.
         /// </summary>
         public bool ShowBanner =>
-            _androidSettings.OverrideSharedSettings
-                ? _androidSettings.OverriddenSharedSettings.ShowBanner
+            PlatformSettingsInUse.OverrideSharedSettings
+                ? PlatformSettingsInUse.OverriddenSharedSettings.ShowBanner
                 : _sharedSettings.ShowBanner;
 
         /// <summary>
         /// Returns true if the interstitial should show.
         /// </summary>
         public bool ShowInterstitial =>
-            _androidSettings.OverrideSharedSettings
-                ? _androidSettings.OverriddenSharedSettings.ShowInterstitial
+            PlatformSettingsInUse.OverrideSharedSettings
+                ? PlatformSettingsInUse.OverriddenSharedSettings.ShowInterstitial
                 : _sharedSettings.ShowInterstitial;
 
         /// <summary>
         /// Returns true if the rewarded interstitial should show.
         /// </summary>
         public bool ShowRewardedInterstitial =>
-            _androidSettings.OverrideSharedSettings
-                ? _androidSettings.OverriddenSharedSettings.ShowRewardedInterstitial
+            PlatformSettingsInUse.OverrideSharedSettings
+                ? PlatformSettingsInUse.OverriddenSharedSettings.ShowRewardedInterstitial
                 : _sharedSettings.ShowRewardedInterstitial;
 
         #endregion
@@ -234,8 +238,8 @@ namespace VelraVel.Ads.Admob.Runtime
         /// Returns the interstitial delay.
         /// </summary>
         public float InterstitialDelay =>
-            _androidSettings.OverrideSharedSettings
-                ? _androidSettings.OverriddenSharedSettings.InterstitialDelay
+            PlatformSettingsInUse.OverrideSharedSettings
+                ? PlatformSettingsInUse.OverriddenSharedSettings.InterstitialDelay
                 : _sharedSettings.InterstitialDelay;
 
         #endregion
@@ -245,22 +249,24 @@ namespace VelraVel.Ads.Admob.Runtime
         /// <summary>
         /// Returns the unique platform ids of the banner.
         /// </summary>
-        public string BannerId => _androidSettings.BannerId;
+        public string BannerId => PlatformSettingsInUse.BannerId;
 
         /// <summary>
         /// Returns the unique platform ids of the interstitial.
         /// </summary>
-        public string InterstitialId => _androidSettings.InterstitialId;
+        public string InterstitialId => PlatformSettingsInUse.InterstitialId;
         
         /// <summary>
         /// Returns the unique platform ids of the rewarded interstitial.
         /// </summary>
-        public string RewardedInterstitialId => _androidSettings.RewardedInterstitialId;
+        public string RewardedInterstitialId => PlatformSettingsInUse.RewardedInterstitialId;
         
         /// <summary>
         /// Returns the unique device ids of the test devices.
         /// </summary>
-        public string[] DeviceIds => _sharedSettings.DeviceIds;
+        public string[] DeviceIds => PlatformSettingsInUse.OverrideSharedSettings
+            ? PlatformSettingsInUse.OverriddenSharedSettings.DeviceIds
+            : _sharedSettings.DeviceIds;
 
         #endregion
         
@@ -269,15 +275,15 @@ namespace VelraVel.Ads.Admob.Runtime
         /// <summary>
         /// Returns the banner offset.
         /// </summary>
-        public Vector2 BannerOffset => _androidSettings.OverrideSharedSettings
-            ? _androidSettings.OverriddenSharedSettings.BannerOffset
+        public Vector2 BannerOffset => PlatformSettingsInUse.OverrideSharedSettings
+            ? PlatformSettingsInUse.OverriddenSharedSettings.BannerOffset
             : _sharedSettings.BannerOffset;
         
         /// <summary>
         /// Returns the banner pivot.
         /// </summary>
-        public Vector2 BannerPivot => _androidSettings.OverrideSharedSettings
-            ? _androidSettings.OverriddenSharedSettings.BannerPivot
+        public Vector2 BannerPivot => PlatformSettingsInUse.OverrideSharedSettings
+            ? PlatformSettingsInUse.OverriddenSharedSettings.BannerPivot
             : _sharedSettings.BannerPivot;
 
         #endregion

@@ -29,10 +29,10 @@ namespace VelraVel.Common.Data.Runtime {
 				if (_textAsset == null) {
 					return 0f;
 				}
-				// Other graphics must expose a public float property named fontSize, since the
-				// value is unboxed as float.
+				// Other graphics, and a Text whose cache is empty after deserialization, must expose a
+				// public numeric property named fontSize.
 				var prop = _textAsset.GetType().GetProperty("fontSize");
-				return (float) prop.GetValue(_textAsset, null);
+				return System.Convert.ToSingle(prop.GetValue(_textAsset, null));
 			}
 			set {
 				if (_textAsset == null) {
@@ -45,7 +45,7 @@ namespace VelraVel.Common.Data.Runtime {
 				}
 
 				var prop = _textAsset.GetType().GetProperty("fontSize");
-				prop.SetValue(_textAsset, value, null);
+				prop.SetValue(_textAsset, prop.PropertyType == typeof(int) ? (object) (int) value : value, null);
 			}
 		}
 
@@ -76,11 +76,14 @@ namespace VelraVel.Common.Data.Runtime {
 		}
 
 		public Color color {
-			get => _textAsset.color;
-			set => _textAsset.color = value;
+			get => _textAsset != null ? _textAsset.color : default(Color);
+			set {
+				if (_textAsset != null)
+					_textAsset.color = value;
+			}
 		}
 
-		public GameObject gameObject => _textAsset.gameObject;
+		public GameObject gameObject => _textAsset != null ? _textAsset.gameObject : null;
 
 
 		public static implicit operator Text(TextField textField) {
@@ -100,7 +103,7 @@ namespace VelraVel.Common.Data.Runtime {
 		}
 
 		public override bool Equals(object obj) {
-			if (ReferenceEquals(null, obj)) return _text == null;
+			if (ReferenceEquals(null, obj)) return _textAsset == null;
 			if (ReferenceEquals(this, obj)) return true;
 			return obj.GetType() == GetType() && Equals((TextField) obj);
 		}

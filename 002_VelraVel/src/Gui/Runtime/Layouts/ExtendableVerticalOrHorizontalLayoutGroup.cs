@@ -64,14 +64,27 @@ namespace VelraVel.Gui.Runtime.Layouts
             position += (axis == LayoutAxis.Vertical ? padding.bottom : padding.right) * (int)_layoutDirection;
 
             // Scale from the old size to the new extent. Example: a rect 200 tall and children
-            // totalling -400 give a factor of 0.5.
-            float factor = rectTransform.rect.size[(int)axis] / -position;
+            // totalling -400 (or 400 in the positive direction) give a factor of 0.5.
+            float factor = rectTransform.rect.size[(int)axis] / (position * (int)_layoutDirection);
+            // The edge that the children are measured from: the far edge (1), or the near edge (0)
+            // in the positive direction.
+            float edge = _layoutDirection == LayoutDirection.Negative ? 1 : 0;
 
-            Vector2 offsetMin = rectTransform.offsetMin;
-            // Moves the min edge so the rect's size along the axis becomes the padded extent of
-            // its children.
-            offsetMin[(int)axis] = rectTransform.offsetMin[(int)axis] + rectTransform.rect.size[(int)axis] + position;
-            rectTransform.offsetMin = offsetMin;
+            if (_layoutDirection == LayoutDirection.Negative)
+            {
+                Vector2 offsetMin = rectTransform.offsetMin;
+                // Moves the min edge so the rect's size along the axis becomes the padded extent of
+                // its children.
+                offsetMin[(int)axis] = rectTransform.offsetMin[(int)axis] + rectTransform.rect.size[(int)axis] + position;
+                rectTransform.offsetMin = offsetMin;
+            }
+            else
+            {
+                // Moves the max edge instead, toward the children.
+                Vector2 offsetMax = rectTransform.offsetMax;
+                offsetMax[(int)axis] = rectTransform.offsetMax[(int)axis] - rectTransform.rect.size[(int)axis] + position;
+                rectTransform.offsetMax = offsetMax;
+            }
 
             foreach (var child in rectChildren)
             {
@@ -79,13 +92,13 @@ namespace VelraVel.Gui.Runtime.Layouts
                     continue;
 
                 Vector2 anchorMin = child.anchorMin;
-                // Anchors are measured from the far edge (1) and scaled by the factor; with factor
-                // 0.5, an anchor at 0 moves to 0.5.
-                anchorMin[(int)axis] = 1 - (1 - child.anchorMin[(int)axis]) * factor;
+                // Anchors are measured from that edge and scaled by the factor; with factor 0.5 and
+                // the far edge, an anchor at 0 moves to 0.5.
+                anchorMin[(int)axis] = edge - (edge - child.anchorMin[(int)axis]) * factor;
                 child.anchorMin = anchorMin;
 
                 Vector2 anchorMax = child.anchorMax;
-                anchorMax[(int)axis] = 1 - (1 - child.anchorMax[(int)axis]) * factor;
+                anchorMax[(int)axis] = edge - (edge - child.anchorMax[(int)axis]) * factor;
                 child.anchorMax = anchorMax;
             }
         }

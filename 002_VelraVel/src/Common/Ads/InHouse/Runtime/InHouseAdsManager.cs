@@ -213,7 +213,17 @@ namespace VelraVel.Common.Ads.InHouse.Runtime
 
                 Debug.LogFormat(this, "Server response: {0}", request.downloadHandler.text);
 
-                var serverResponse = JsonConvert.DeserializeObject<InHouseAdServerJsonResponse>(request.downloadHandler.text);
+                InHouseAdServerJsonResponse serverResponse;
+                try
+                {
+                    serverResponse = JsonConvert.DeserializeObject<InHouseAdServerJsonResponse>(request.downloadHandler.text);
+                }
+                catch (Exception)
+                {
+                    // Not JSON, or not the response's shape: it could not be deserialized either.
+                    serverResponse = null;
+                }
+
                 if (serverResponse == null)
                 {
                     _onAdFailedToLoad.Invoke("The server response could not be deserialize.");
@@ -280,6 +290,7 @@ namespace VelraVel.Common.Ads.InHouse.Runtime
                     }
                     else if (_banners.ContainsKey(adSize))
                     {
+                        Destroy(_banners[adSize].Texture2D);
                         _banners[adSize] = banner;
                     }
                     else

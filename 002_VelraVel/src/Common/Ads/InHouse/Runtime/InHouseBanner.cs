@@ -109,6 +109,12 @@ namespace VelraVel.Common.Ads.InHouse.Runtime
 
         private void Setup(AdBannerData bannerData)
         {
+            // The manager raises its loaded event for every size; only this banner's size is taken.
+            if (!InHouseAdsManager.Instance.IsAdReady(_adSize) || !InHouseAdsManager.Instance[_adSize].Equals(bannerData))
+            {
+                return;
+            }
+
             _url = bannerData.Url;
             _rawImage.texture = bannerData.Texture2D;
 

@@ -348,12 +348,14 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
             // Adds the space from the last item back to the content edge, so the last item can
             // also reach the selection area.
             itemPosition += -_rectTransform.anchoredPosition[LayoutAxis] - _selectionArea.anchoredPosition[LayoutAxis] + _rectTransform.rect.size[LayoutAxis] * .5f;
+            float contentSize = _rectTransform.rect.size[LayoutAxis];
 
+            // The content grows at the edge toward the items: the min edge in the negative direction.
             if (_layoutDirection == LayoutDirection.Negative)
             {
                 Vector2 offset = Vector2.zero;
                 offset[LayoutAxis] = itemPosition - _rectTransform.rect.size[LayoutAxis];
-                _rectTransform.offsetMax = offset;
+                _rectTransform.offsetMin = offset;
             }
             else
             {
@@ -362,12 +364,15 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
                 _rectTransform.offsetMax = offset;
             }
 
+            // In the negative direction that min edge moved by as much as the content grew.
+            float insetShift = _layoutDirection == LayoutDirection.Negative ? _rectTransform.rect.size[LayoutAxis] - contentSize : 0;
+
             for (int i = 0; i < _items.Length; i++)
             {
                 var item = _items[i];
                 // Pins each item by its left (or bottom) edge with the recorded inset and size; the content
                 // was resized above, so positions are applied again.
-                item.RectTransform.SetInsetAndSizeFromParentEdge(LayoutAxis == 0 ? RectTransform.Edge.Left : RectTransform.Edge.Bottom, insets[i], sizes[i]);
+                item.RectTransform.SetInsetAndSizeFromParentEdge(LayoutAxis == 0 ? RectTransform.Edge.Left : RectTransform.Edge.Bottom, insets[i] + insetShift, sizes[i]);
             }
         }
 
