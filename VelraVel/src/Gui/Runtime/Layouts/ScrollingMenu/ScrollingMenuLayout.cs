@@ -185,19 +185,19 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
 
         public override void UpdateAfterDrag()
         {
-            float analyzes = Time.deltaTime;
+            float deltaTime = Time.deltaTime;
             // Per-frame deceleration factor, the same decelerationRate raised to deltaTime.
-            float decceleration = Mathf.Pow(_scrollRect.decelerationRate, analyzes);
+            float deceleration = Mathf.Pow(_scrollRect.decelerationRate, deltaTime);
 
             float contribution = 0;
             float velocity = _scrollRect.velocity[LayoutAxis];
 
             // Adds up the distance the inertia would still travel until the speed drops to 1. A
             // rate of 1 or more would never stop, so the loop is skipped then.
-            while (Mathf.Abs(velocity) > 1 && decceleration < 1)
+            while (Mathf.Abs(velocity) > 1 && deceleration < 1)
             {
-                velocity *= decceleration;
-                contribution += velocity * analyzes;
+                velocity *= deceleration;
+                contribution += velocity * deltaTime;
             }
 
             float distance = float.PositiveInfinity;
@@ -260,7 +260,7 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
         }
 
         /// <summary>
-        /// Initialises the none serialised fields with the values given by the serialised fields
+        /// Initialises the non-serialised fields with the values given by the serialised fields
         /// </summary>
         private void InitialiseNonSerializedFields()
         {
@@ -372,7 +372,7 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
                 var item = _items[i];
                 // Pins each item by its left (or bottom) edge with the recorded inset and size; the content
                 // was resized above, so positions are applied again.
-                item.RectTransform.SetInsetAndSizeFromParentEdge(LayoutAxis == 0 ? RectTransform.Edge.Left : RectTransform.Edge.Bottom, insets[i] + insetShift, sizes[i]);
+                item.RectTransform.SetInsetAndSizeFromParentEdge(LayoutAxis == (int)Enums.LayoutAxis.Horizontal ? RectTransform.Edge.Left : RectTransform.Edge.Bottom, insets[i] + insetShift, sizes[i]);
             }
         }
 

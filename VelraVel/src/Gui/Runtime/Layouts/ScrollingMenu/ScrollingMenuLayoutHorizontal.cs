@@ -8,9 +8,9 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
     public class ScrollingMenuLayoutHorizontal : ScrollingMenuLayout
     {
         /// <summary>
-        /// Returns the axys that is affected by this layout, this is a read-only property.
+        /// Returns the axis that is affected by this layout, this is a read-only property.
         /// </summary>
-        public override int LayoutAxis => 0;
+        public override int LayoutAxis => (int)Enums.LayoutAxis.Horizontal;
 
         /// <summary>
         /// Layout is done in Start, not by the layout system.

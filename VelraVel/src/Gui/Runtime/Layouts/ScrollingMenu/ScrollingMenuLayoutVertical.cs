@@ -7,7 +7,7 @@ namespace VelraVel.Gui.Runtime.Layouts.ScrollingMenu
     /// </summary>
     public class ScrollingMenuLayoutVertical : ScrollingMenuLayout
     {
-        public override int LayoutAxis => 1;
+        public override int LayoutAxis => (int)Enums.LayoutAxis.Vertical;
 
         public override void SetLayoutVertical()
         {
