@@ -77,28 +77,28 @@ namespace VelraVel.Common.ExtensionMethods.Runtime
 
         private static IEnumerable<Enum> GetFlags(Enum value, IList<Enum> values)
         {
-            var valueLong = Convert.ToUInt64(value);
+            var remainingBits = Convert.ToUInt64(value);
             var result = new List<Enum>();
 
             for (var i = values.Count - 1; i >= 0; i--)
             {
-                ulong valueLong2 = Convert.ToUInt64(values[i]);
+                ulong flagBits = Convert.ToUInt64(values[i]);
 
-                if (i == 0 && valueLong2 == 0)
+                if (i == 0 && flagBits == 0)
                 {
                     break;
                 }
 
-                if ((valueLong & valueLong2) != valueLong2)
+                if ((remainingBits & flagBits) != flagBits)
                 {
                     continue;
                 }
 
                 result.Add(values[i]);
-                valueLong -= valueLong2;
+                remainingBits -= flagBits;
             }
             
-            if (valueLong != 0)
+            if (remainingBits != 0)
             {
                 return Enumerable.Empty<Enum>();
             }
@@ -108,7 +108,7 @@ namespace VelraVel.Common.ExtensionMethods.Runtime
                 return result.Reverse<Enum>();
             }
 
-            if (valueLong != Convert.ToUInt64(value) || values.Count <= 0 || Convert.ToUInt64(values[0]) != 0)
+            if (remainingBits != Convert.ToUInt64(value) || values.Count <= 0 || Convert.ToUInt64(values[0]) != 0)
             {
                 return Enumerable.Empty<Enum>();
             }
