@@ -39,7 +39,7 @@ namespace VelraVel.Gui.Runtime
             return popupVisuals;
         }
 
-        private static PopupVisuals InstanciatePopupVisuals(string resourcePath)
+        private static PopupVisuals InstantiatePopupVisuals(string resourcePath)
         {
             var popupPrefab = Resources.Load<PopupVisuals>(resourcePath);
             if (popupPrefab == null) return null;
@@ -66,17 +66,17 @@ namespace VelraVel.Gui.Runtime
                     break;
                 }
 
-                // Instanciate if memory has a reference but is showing in that moment, invalid reference or destroyed
+                // Instantiate if memory has a reference but is showing in that moment, invalid reference or destroyed
                 if (popupVisuals == null)
                 {
-                    popupVisuals = InstanciatePopupVisuals(resourcePath);
+                    popupVisuals = InstantiatePopupVisuals(resourcePath);
                     // A failed load adds null to the pool; the null check skips it later.
                     _popupInstances[resourcePath].Add(popupVisuals);
                 }
             }
             else
             {
-                popupVisuals = InstanciatePopupVisuals(resourcePath);
+                popupVisuals = InstantiatePopupVisuals(resourcePath);
                 // The path is added even if loading fails, so later calls try to load it again.
                 _popupInstances.Add(resourcePath, new List<PopupVisuals> { popupVisuals });
             }
@@ -96,7 +96,7 @@ namespace VelraVel.Gui.Runtime
 
             Canvas canvas = null;
 
-            // Try to get the last canvas availble in parents
+            // Try to get the last canvas available in parents
             if (parents != null && parents.Length > 0)
             {
                 // The last entry from GetComponentsInParent is the outermost canvas above the
@@ -121,7 +121,7 @@ namespace VelraVel.Gui.Runtime
                 }
             }
 
-            // Create a canvas is no canvas was found
+            // Create a canvas if no canvas was found
             if (canvas == null)
             {
                 // Create popup canvas
