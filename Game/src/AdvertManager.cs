@@ -176,7 +176,7 @@ public sealed class AdvertManager
 
         if (AdmobAdsManager.Instance.IsInterstitialReady())
         {
-            // Create a wrapper callback to help us removeF the callback after it has been called.
+            // Create a wrapper callback to help us remove the callback after it has been called.
             EventHandler<EventArgs> adClosedCallbackWrapper = null;
             // Declared before assignment so the lambda can unsubscribe itself. Each show gets its
             // own one-shot handler, and the persistent HandleOnInterstitialAdClosed still records
@@ -225,7 +225,7 @@ public sealed class AdvertManager
 
         if (AdmobAdsManager.Instance.IsInterstitialReady())
         {
-            // Create a wrapper callback to help us removeF the callback after it has been called.
+            // Create a wrapper callback to help us remove the callback after it has been called.
             EventHandler<EventArgs> adClosedCallbackWrapper = null;
             adClosedCallbackWrapper = (sender, args) =>
             {
@@ -257,7 +257,7 @@ public sealed class AdvertManager
         // No throttling applies to rewarded interstitials.
         if (AdmobAdsManager.Instance.IsRewardedInterstitialReady())
         {
-            // Create a wrapper callback to help us removeF the callback after it has been called.
+            // Create a wrapper callback to help us remove the callback after it has been called.
             EventHandler<EventArgs> adClosedCallbackWrapper = null;
             adClosedCallbackWrapper = (sender, args) =>
             {

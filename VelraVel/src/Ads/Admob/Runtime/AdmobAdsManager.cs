@@ -785,7 +785,7 @@ namespace VelraVel.Ads.Admob.Runtime
         {
             // Show is only called on a loaded ad. Otherwise this returns quietly after the
             // readiness check logs why.
-            if (!(IsInterstitialReady())) return;
+            if (!IsInterstitialReady()) return;
             
             _interstitialAd.Show();
         }
@@ -796,7 +796,7 @@ namespace VelraVel.Ads.Admob.Runtime
         public void ShowRewardedInterstitial()
         {
             // Show is only called on a loaded rewarded ad. Otherwise this returns after logging.
-            if (!(IsRewardedInterstitialReady())) return;
+            if (!IsRewardedInterstitialReady()) return;
             
             _rewardedInterstitialAd.Show();
         }
